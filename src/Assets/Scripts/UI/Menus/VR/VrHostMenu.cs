@@ -1,0 +1,9 @@
+using DerbyBase.UI.Menus.Multiplayer;
+using AlvoLor.UI;
+
+namespace Derby.UI.Menus.VR
+{
+	public class VrHostMenu : HostMenu
+	{
+	}
+}
