@@ -1,0 +1,8 @@
+namespace AlvoLor.Audio
+{
+    public enum AudioCategory
+    {
+        Music,
+        Effects
+    }
+}

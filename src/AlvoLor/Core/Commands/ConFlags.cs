@@ -1,0 +1,7 @@
+namespace AlvoLor.Core.Commands
+{
+    public enum ConFlags
+    {
+        None
+    }
+}

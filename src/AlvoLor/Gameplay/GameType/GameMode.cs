@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AlvoLor.Gameplay.GameType
+{
+    public class GameMode : MonoBehaviour
+    {
+    }
+}

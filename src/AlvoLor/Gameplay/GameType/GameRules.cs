@@ -1,0 +1,6 @@
+namespace AlvoLor.Gameplay.GameType
+{
+    public class GameRules
+    {
+    }
+}

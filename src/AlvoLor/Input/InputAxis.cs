@@ -1,0 +1,7 @@
+namespace AlvoLor.Input
+{
+    public class InputAxis
+    {
+        public float Value { get; set; }
+    }
+}

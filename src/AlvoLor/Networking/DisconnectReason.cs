@@ -1,0 +1,12 @@
+namespace AlvoLor.Networking
+{
+    public enum DisconnectReason
+    {
+        None,
+        Timeout,
+        Kicked,
+        UserKicked,
+        Pause,
+        ServerRestart
+    }
+}

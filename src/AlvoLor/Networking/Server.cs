@@ -1,0 +1,46 @@
+using AlvoLor.Gameplay.GameType;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.Networking.Match;
+
+namespace AlvoLor.Networking
+{
+    public class Server
+    {
+        private GameMode gameMode;
+
+        public static Server Instance { get; private set; }
+
+        public ServerSettings Settings { get; private set; }
+
+        internal Server()
+        {
+            Instance = this;
+            NetworkServer.Listen(7777);
+        }
+
+        public void ChangeSettings(ServerSettings settings)
+        {
+            Settings = settings;
+            if (gameMode != null || settings.Scene != World.SceneManager.ActiveScene.name)
+            {
+                UnityEngine.SceneManagement.SceneManager.LoadScene(settings.Scene);
+            }
+            gameMode = Object.Instantiate(settings.GameMode);
+        }
+
+        internal void Shutdown()
+        {
+            if (Settings.MatchInfo != null)
+            {
+                NetworkMatch.DestroyMatch(Settings.MatchInfo.networkId);
+            }
+            if (gameMode != null)
+            {
+                Object.Destroy(gameMode.gameObject);
+            }
+            NetworkServer.Shutdown();
+            Instance = null;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AlvoLor.Networking.StateSyncing
+{
+    public class StateSynchronizer : MonoBehaviour
+    {
+    }
+}

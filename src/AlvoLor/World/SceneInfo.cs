@@ -1,0 +1,7 @@
+namespace AlvoLor.World
+{
+    public class SceneInfo
+    {
+        public string FileName;
+    }
+}

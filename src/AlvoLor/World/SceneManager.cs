@@ -1,0 +1,12 @@
+using UnityEngine.SceneManagement;
+
+namespace AlvoLor.World
+{
+    public static class SceneManager
+    {
+        public static Scene ActiveScene
+        {
+            get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene(); }
+        }
+    }
+}
