@@ -38,7 +38,7 @@ namespace AlvoLor.Networking
             offlineScene = World.SceneManager.ActiveScene.name;
             Client.DisconnectReason = DisconnectReason.None;
             GameObject clientObject = new GameObject("Client");
-            Object.DontDestroyOnLoad(clientObject);
+            UnityEngine.Object.DontDestroyOnLoad(clientObject);
             clientObject.AddComponent<Client>().NetworkClient = networkClient;
             if (OnClientStarted != null)
             {

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using AlvoLor.Core;
+using AlvoLor.UI;
+using AlvoLor.UI.Menus;
+using DerbyBase.Tutorial.Steps;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DerbyBase.Tutorial
+{
+    public class TutorialManager : Manager<TutorialManager>
+    {
+        private const string StepKey = "TutorialStep";
+        private const string StoppedKey = "TutorialStopped";
+
+        public Sprite YesButtonSprite;
+        public Window Window;
+        public TutorialPointer PointerPrefab;
+
+        private readonly List<TutorialStep> steps = new List<TutorialStep>();
+        private readonly Dictionary<string, TutorialMessage> messages = new Dictionary<string, TutorialMessage>();
+        private TutorialStep currentStep;
+
+        public static bool IsTutorialInProgress
+        {
+            get { return Instance != null && !IsStopped && StepIndex > 0 && StepIndex < Instance.steps.Count; }
+        }
+
+        private static bool IsStopped
+        {
+            get { return PlayerPrefs.GetInt(StoppedKey, 0) == 1; }
+        }
+
+        private static int StepIndex
+        {
+            get { return PlayerPrefs.GetInt(StepKey, 0); }
+        }
+
+        protected override void AwakeManager()
+        {
+            base.AwakeManager();
+            Dictionary<string, TutorialStep> stepsById = new Dictionary<string, TutorialStep>();
+            foreach (Type type in GetType().Assembly.GetTypes())
+            {
+                if (type.IsSubclassOf(typeof(TutorialStep)) && !type.IsAbstract)
+                {
+                    TutorialStep step = (TutorialStep)Activator.CreateInstance(type);
+                    stepsById[step.Id] = step;
+                }
+            }
+
+            // The messages file lists the steps in their flow order.
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "tutorial.txt")))
+            {
+                string[] fields = line.Split('|');
+                TutorialStep step;
+                messages[fields[0]] = new TutorialMessage(fields);
+                if (stepsById.TryGetValue(fields[0], out step))
+                {
+                    steps.Add(step);
+                }
+            }
+        }
+
+        protected virtual void Update()
+        {
+            if (IsStopped || currentStep != null || StepIndex >= steps.Count || !steps[StepIndex].IsInContext())
+            {
+                return;
+            }
+
+            currentStep = steps[StepIndex];
+            currentStep.OnEnteredContext();
+        }
+
+        public static void StopTutorial()
+        {
+            PlayerPrefs.SetInt(StoppedKey, 1);
+            PlayerPrefs.Save();
+            Instance.CloseMessage();
+            Instance.currentStep = null;
+        }
+
+        internal void GoToNextStep(TutorialStep step)
+        {
+            if (step != currentStep)
+            {
+                return;
+            }
+
+            currentStep = null;
+            PlayerPrefs.SetInt(StepKey, StepIndex + 1);
+            PlayerPrefs.Save();
+            if (step.MessageBox != null)
+            {
+                step.MessageBox.Close();
+            }
+        }
+
+        internal MessageBox ShowMessageBox(string text, Vector2 anchor, Vector2 pivot, Vector2 position, float maxWidth)
+        {
+            MessageBox messageBox = Window.ActivateMenu<MessageBox>();
+            messageBox.SetTitle("Tutorial");
+            messageBox.MessageText.text = text;
+            messageBox.BoxRoot.anchorMin = anchor;
+            messageBox.BoxRoot.anchorMax = anchor;
+            messageBox.BoxRoot.pivot = pivot;
+            messageBox.BoxRoot.localPosition = new Vector3(position.x, position.y, 0);
+            messageBox.MaxSize = new Vector2(maxWidth, messageBox.MaxSize.y);
+            return messageBox;
+        }
+
+        internal void CloseMessage()
+        {
+            if (currentStep != null && currentStep.MessageBox != null)
+            {
+                currentStep.MessageBox.Close();
+            }
+        }
+
+        public TutorialMessage GetTutorialMessage(string stepId)
+        {
+            return messages[stepId];
+        }
+
+        public TutorialPointer PointToObject(RectTransform target, RectTransform messageRoot)
+        {
+            TutorialPointer pointer = Instantiate(PointerPrefab);
+            pointer.transform.SetParent(messageRoot);
+            pointer.PointTo(target);
+            return pointer;
+        }
+
+        public TutorialPointer[] PointToObjects(RectTransform[] targets, RectTransform messageRoot)
+        {
+            return Array.ConvertAll(targets, target => PointToObject(target, messageRoot));
+        }
+
+        public TutorialPointer PointToButton(Button button, RectTransform messageRoot, bool exclusive = false, Action onClicked = null)
+        {
+            TutorialPointer pointer = PointToObject(button.GetComponent<RectTransform>(), messageRoot);
+            if (exclusive)
+            {
+                pointer.Intercept(button, onClicked);
+            }
+            return pointer;
+        }
+
+        public void PointToButtons(Button[] buttons, RectTransform messageRoot)
+        {
+            foreach (Button button in buttons)
+            {
+                PointToButton(button, messageRoot);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using AlvoLor.UI.Menus;
+
+namespace DerbyBase.UI.Menus.Multiplayer
+{
+    public class OnlineMatchMenu : Menu
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using AlvoLor.UI.Menus;
+
+namespace DerbyBase.UI.Menus
+{
+    public class PlayerProfileMenu : Menu
+    {
+    }
+}
