@@ -29,6 +29,7 @@ namespace Derby.UI.HudParts {
         protected override void Awake() {
             base.Awake();
             PauseButton.gameObject.SetActive(false);
+            PauseButton.onClick.AddListener(OnPauseButtonClicked);
             CountdownImage.enabled = false;
         }
 
