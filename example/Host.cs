@@ -6,6 +6,7 @@ using AlvoLor.Gameplay.GameType;
 using AlvoLor.Networking;
 using AlvoLor.UI;
 using AlvoLor.UI.Menus;
+using AlvoLor.VR;
 using AlvoLor.VR.Gazing;
 using AlvoLor.VR.Wrappers;
 using Derby.UI;
@@ -43,7 +44,7 @@ public static class Host
 			viewer.GazeTarget = null;
 		}
 		SceneManager.LoadScene("MainMenu");
-		Engine.Frame(FrameTime);
+		Frames(2);
 	}
 
 	public static void Frames(int n)
@@ -83,7 +84,7 @@ public static class Host
 				viewer.GazeTarget = null;
 				if (receiver != null)
 					receiver.OnGazeClick -= onClick;
-				return Screen();
+				break;
 			case "type":
 				InputField field = Find<InputField>(name);
 				if (field == null)
@@ -132,11 +133,13 @@ public static class Host
 			screen += string.Format(CultureInfo.InvariantCulture, "car: steer {0:0.00} throttle {1:0.00} nitro {2} health {3}/{4}\n",
 				input.MoveX.Value, input.MoveY.Value, input.Speed ? "on" : "off", pawn.Health, pawn.MaxHealth);
 		}
-		return screen;
+		if (MainMenuManager.Instance != null && MainMenuManager.CarInstance != null)
+			screen += "showroom car: " + MainMenuManager.CarInstance.name + "\n";
+		return screen + (VrManager.IsVrEnabled ? "vr: on\n" : "");
 	}
 
 	private static string Header(GameObject canvas) => canvas.GetComponent<Window>() is Window window
-		? "window " + canvas.name + ": " + (window.ActiveMenu != null ? window.ActiveMenu.GetType().Name : "(empty)") : "panel " + canvas.name;
+		? window.ActiveMenu != null ? "window " + canvas.name + ": " + window.ActiveMenu.GetType().Name : null : "panel " + canvas.name;
 
 	private static T Find<T>(string name) where T : Component =>
 		Array.FindLast(UnityEngine.Object.FindObjectsOfType<T>(), found => found.name == name);

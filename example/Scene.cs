@@ -60,7 +60,16 @@ public static class Scene
 			menus.Add(menu);
 		}
 		DerbyMatchResultMenu result = Prefab<DerbyMatchResultMenu>();
-		result.Exclude = new[] { (RectTransform)result.ArrowLeft.transform, (RectTransform)result.ArrowRight.transform };
+		foreach (Button button in new Button[] { result.QuitButton, result.LobbyButton, result.FindNewMatchButton })
+			button.transform.SetParent(result.ButtonsRoot);
+		result.Exclude = new[] { (RectTransform)result.ArrowLeft.transform, (RectTransform)result.ArrowRight.transform, result.ButtonsRoot };
+		VrMainMenu vrMainMenu = Prefab<VrMainMenu>();
+		vrMainMenu.QuickMatchOnlineButton.transform.SetParent(vrMainMenu.ButtonsRoot);
+		vrMainMenu.QuickMatchOfflineButton.transform.SetParent(vrMainMenu.ButtonsRoot);
+		MainMenu mainMenu = Prefab<MainMenu>();
+		mainMenu.HostFriendMatchButton.transform.SetParent(mainMenu.FriendButtonsMenu.Content);
+		mainMenu.JoinFriendMatchButton.transform.SetParent(mainMenu.FriendButtonsMenu.Content);
+		mainMenu.FriendButtonsMenu.Content.gameObject.SetActive(false);
 		Prefab<MainMenu>().RemoveAdsProduct = new Product { Id = "remove_ads", name = "Remove Ads" };
 		Prefab<MainMenu>().TestProduct = new Product { Id = "test_product", name = "Test Product" };
 
@@ -111,7 +120,7 @@ public static class Scene
 		manager.CameraLookController = camera.GetComponent<CameraLookController>();
 		manager.VrMenusRoot = Compose("VrMenusRoot", manager.transform, 0);
 		Transform vrMenus = manager.VrMenusRoot.transform;
-		manager.MainMenuWindow = Panel<Window>("MainMenuWindow", vrMenus);
+		manager.MainMenuWindow = Panel<Window>("MainMenuWindow", manager.transform);
 		manager.MoreGamesMenu = Panel<VrMoreGamesMenu>("VrMoreGamesMenu", vrMenus);
 		Panel<VrGarageMenu>("VrGarageMenu", vrMenus);
 		Panel<PromoImageBoard>("PromoImageBoard", vrMenus);

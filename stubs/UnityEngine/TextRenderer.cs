@@ -1,4 +1,4 @@
-// Stand-in for Unity's renderer: a text dump of what is visible (canvases with their texts, buttons, bars and images; audio playing).
+// Stand-in for Unity's renderer: a text dump of what is visible (canvases with their texts, buttons, bars and images; audio playing). A canvas whose header is null is not drawn.
 using System;
 using System.Text;
 using UnityEngine.UI;
@@ -35,7 +35,12 @@ namespace UnityEngine
             }
             if (go.GetComponent<Canvas>() != null)
             {
-                screen.AppendLine(canvasHeader(go) ?? go.name);
+                string header = canvasHeader(go);
+                if (header == null)
+                {
+                    return;
+                }
+                screen.AppendLine(header);
                 foreach (Transform child in go.transform.children)
                 {
                     Dump(child.gameObject, screen);
@@ -76,7 +81,7 @@ namespace UnityEngine
             foreach (Component c in go.components)
             {
                 Graphic graphic = c as Graphic;
-                if (graphic == null || !graphic.enabled || graphic.color.a <= 0)
+                if (graphic == null || !graphic.enabled || graphic is Text && graphic.color.a <= 0)
                 {
                     continue;
                 }
