@@ -103,7 +103,7 @@ public static class Scene
 		TutorialGameMode practice = Make<TutorialGameMode>("TutorialGameMode", prefabs);
 		practice.PlayerPrefab = player;
 		practice.ScoreMenuPrefab = Prefab<DeathmatchResultMenu>();
-		practice.HudPartPrefab = Make<MainHudPart>("MainHudPart", prefabs);
+		practice.HudPartPrefab = Panel<MainHudPart>("MainHudPart", prefabs);
 		foreach (GameMode mode in new GameMode[] { deathmatch, practice, Make<VrDerbyLobbyGameMode>("VrDerbyLobbyGameMode", prefabs) })
 			Resources.Register("GameModes", mode);
 	}
