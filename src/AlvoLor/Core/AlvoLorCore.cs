@@ -1,4 +1,4 @@
-using UnityEngine;
+using System;
 
 namespace AlvoLor.Core
 {
@@ -8,7 +8,7 @@ namespace AlvoLor.Core
 
         static AlvoLorCore()
         {
-            Application.quitting += () => IsShuttingDown = true;
+            AppDomain.CurrentDomain.ProcessExit += (sender, args) => IsShuttingDown = true;
         }
     }
 }

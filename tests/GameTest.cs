@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Derby.Tests
+{
+    public abstract class GameTest
+    {
+        protected readonly StringWriter Log = new StringWriter();
+
+        protected GameTest()
+        {
+            PlayerPrefs.DeleteAll();
+            Host.Start();
+            Console.SetOut(Log);
+        }
+
+        protected static string Run(params string[] commands)
+        {
+            string screen = null;
+            foreach (string command in commands)
+            {
+                screen = Host.Run(command);
+            }
+            return screen;
+        }
+
+        protected static string EnterVr()
+        {
+            return Run("wait 2", "click StartButton", "wait 2", "type NameField Ann", "click OkButton", "click ProceedButton");
+        }
+
+        protected static string StartOfflineMatch()
+        {
+            EnterVr();
+            return Run("click QuickMatchOfflineButton", "wait 4");
+        }
+
+        protected static void WithSettings(Func<string, string> edit, Action body)
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, "settings.txt");
+            string original = File.ReadAllText(path);
+            File.WriteAllText(path, edit(original));
+            try
+            {
+                body();
+            }
+            finally
+            {
+                File.WriteAllText(path, original);
+            }
+        }
+    }
+}
