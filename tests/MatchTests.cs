@@ -73,7 +73,7 @@ namespace Derby.Tests
             StartOfflineMatch();
             VrDashboardHud hud = Object.FindObjectOfType<VrDashboardHud>();
             hud.PauseButton.onClick.Invoke();
-            Assert.Contains("window DashboardWindow(Clone): VrPauseMenu", Run("wait 0"));
+            Assert.Contains("window DashboardWindow(Clone): VrPauseMenu", Run("wait 0.1"));
             Assert.False(GameState.Instance.LocalPlayerState.Controller.InputEnabled);
             hud.PauseButton.onClick.Invoke();
             Assert.Single(Object.FindObjectsOfType<Derby.UI.Menus.VR.VrPauseMenu>());

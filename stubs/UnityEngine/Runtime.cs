@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -44,10 +43,8 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public static string version
-        {
-            get { return (Assembly.GetEntryAssembly() ?? typeof(Application).Assembly).GetName().Version.ToString(3); }
-        }
+        // The player settings' bundle version.
+        public static string version { get; set; } = "1.0.0";
 
         public static void OpenURL(string url)
         {
