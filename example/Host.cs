@@ -40,6 +40,7 @@ public static class Host
 				NetplayManager.Disconnect();
 			PlayerPrefs.DeleteAll();
 			MainMenuManager.ReturnToTitleScreen = true;
+			MainMenuManager.SuppressDisconnectMessage = false;
 			viewer.HeadRotation = Quaternion.identity;
 			viewer.GazeTarget = null;
 		}
@@ -114,8 +115,15 @@ public static class Host
 				MenuManager.ActivateMenuByPrefab(prefab);
 				break;
 			default:
-				if (!ConCommand.Execute(line))
-					return "unknown command: " + command;
+				try
+				{
+					if (!ConCommand.Execute(line))
+						return "unknown command: " + command;
+				}
+				catch (Exception e)
+				{
+					Console.WriteLine("error: " + e.Message);
+				}
 				break;
 		}
 		Engine.Frame(FrameTime);
