@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Derby.UI.Menus;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -38,6 +40,13 @@ namespace Derby.Tests
         {
             EnterVr();
             return Run("click QuickMatchOfflineButton", "wait 4");
+        }
+
+        protected static string OpenMainMenu()
+        {
+            typeof(MainMenu).GetField("hasShownUpdateMessage", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            Assert.Contains("TitleText: Update available", Run("open MainMenu"));
+            return Run("click Button2");
         }
 
         protected static void WithSettings(Func<string, string> edit, Action body)

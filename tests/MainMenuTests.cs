@@ -1,4 +1,3 @@
-using System.Reflection;
 using AlvoLor.Billing;
 using Derby.Garage.UI.Menus;
 using Derby.UI;
@@ -12,17 +11,16 @@ namespace Derby.Tests
 {
     public class MainMenuTests : GameTest
     {
-        private static string OpenMainMenu()
+        private static string OpenMainMenuWithoutTutorial()
         {
-            typeof(MainMenu).GetField("hasShownUpdateMessage", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            Assert.Contains("TitleText: Update available", Run("open MainMenu"));
-            return Run("click Button2", "click Button2");
+            OpenMainMenu();
+            return Run("click Button2");
         }
 
         [Fact]
         public void MainMenuButtonsGoWhereTheirHandlersSay()
         {
-            string screen = OpenMainMenu();
+            string screen = OpenMainMenuWithoutTutorial();
             Assert.Contains("NewsfeedText: Welcome to Derby VR! / New arenas are on the way.", screen);
             Assert.DoesNotContain("[HostFriendMatchButton]", screen);
             Assert.Contains("[HostFriendMatchButton]", Run("click FriendMatchButton"));
@@ -49,7 +47,7 @@ namespace Derby.Tests
         [Fact]
         public void BoughtRemoveAdsHidesItsButton()
         {
-            OpenMainMenu();
+            OpenMainMenuWithoutTutorial();
             BillingManager.CompletePurchase(Object.FindObjectOfType<MainMenu>().RemoveAdsProduct);
             string screen = Run("wait 0.1");
             Assert.DoesNotContain("[RemoveAdsButton]", screen);
@@ -61,7 +59,7 @@ namespace Derby.Tests
         {
             WithSettings(text => text.Replace("update_mandatory=0", "update_mandatory=1").Replace("friend_maintenance=0", "friend_maintenance=1"), () =>
             {
-                string screen = OpenMainMenu();
+                string screen = OpenMainMenuWithoutTutorial();
                 Assert.Contains("[FriendMatchButton] (off)", screen);
                 Assert.Contains("must update", Run("click OnlineMatchButton"));
                 Assert.DoesNotContain("OnlineMatchMenu", Host.Screen());
@@ -71,7 +69,7 @@ namespace Derby.Tests
         [Fact]
         public void EscapeQuitsFromTheMainMenu()
         {
-            OpenMainMenu();
+            OpenMainMenuWithoutTutorial();
             bool quit = false;
             Application.quitting += () => quit = true;
             Run("key Escape");
@@ -81,7 +79,7 @@ namespace Derby.Tests
         [Fact]
         public void GarageReplacesTheCarAndSavesTheSelection()
         {
-            OpenMainMenu();
+            OpenMainMenuWithoutTutorial();
             string screen = Run("click GarageButton", "click NextButton");
             Assert.Contains("showroom car: Blue Thunder(Clone)", screen);
             Assert.Contains("NameText: Blue Thunder", screen);
