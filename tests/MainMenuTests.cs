@@ -96,7 +96,8 @@ namespace Derby.Tests
         public void VrGarageSavesEachSelection()
         {
             EnterVr();
-            Assert.Contains("showroom car: Green Machine(Clone)", Run("click NextButton", "click NextButton"));
+            Assert.Contains("showroom car: Red Rocket(Clone)", Run("click PreviousButton"));
+            Assert.Contains("showroom car: Green Machine(Clone)", Run("click NextButton", "click NextButton", "click NextButton"));
             Assert.Equal("car_green", DerbyPlayerProfile.Instance.SelectedCar.Id);
             Assert.Contains("NameText: Green Machine", Host.Screen());
         }

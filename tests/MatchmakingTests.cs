@@ -62,6 +62,19 @@ namespace Derby.Tests
         }
 
         [Fact]
+        public void StoppedCommandIgnoresItsAnswer()
+        {
+            bool answered = false;
+            ListMatchesCommand command = new ListMatchesCommand(false, false, false, new System.Collections.Generic.HashSet<UnityEngine.Networking.Types.NetworkID>());
+            command.OnListingReceived += matches => answered = true;
+            command.Start();
+            Assert.True(command.IsRunning);
+            command.Stop();
+            Host.Wait(1);
+            Assert.False(answered);
+        }
+
+        [Fact]
         public void FailingServiceShowsTheErrorAndTheButtons()
         {
             EnterVr();

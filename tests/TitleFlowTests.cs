@@ -86,6 +86,15 @@ namespace Derby.Tests
             Assert.DoesNotContain("TitleScreenMenu", Host.Screen());
         }
 
+        [Fact]
+        public void BackKeyClosesTheTopMenuUnlessItDisablesTheBackButton()
+        {
+            Run("wait 2", "click StartButton", "wait 2");
+            string screen = Run("key Escape");
+            Assert.Contains("window MainWindow(Clone): VrGogglesMenu", screen);
+            Assert.Contains("window MainMenuWindow: VrMainMenu", screen);
+        }
+
         private static float AngleOf(Quaternion rotation)
         {
             return AlvoLor.Tools.AngleTools.SignAngle(rotation.eulerAngles.y);
