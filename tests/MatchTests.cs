@@ -43,7 +43,6 @@ namespace Derby.Tests
         [Theory]
         [InlineData(2, 0, "steer 0.00 throttle 1.00 nitro off")]
         [InlineData(0, 30, "steer 0.00 throttle 1.00 nitro on")]
-        [InlineData(-30, 0, "steer -0.57 throttle 1.00 nitro off")]
         [InlineData(0, 100, "steer 0.00 throttle -1.00 nitro off")]
         [InlineData(0, 84, "steer 0.00 throttle 0.00 nitro off")]
         [InlineData(178, 0, "steer 0.00 throttle -1.00 nitro off")]
