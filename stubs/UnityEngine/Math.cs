@@ -71,11 +71,6 @@ namespace UnityEngine
                 return length > 1e-6f ? this * (1 / length) : zero;
             }
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:0.0}, {1:0.0}, {2:0.0})", x, y, z);
-        }
     }
 
     public struct Quaternion

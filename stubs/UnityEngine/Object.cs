@@ -90,11 +90,6 @@ namespace UnityEngine
         {
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public sealed class GameObject : Object

@@ -64,9 +64,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None,
-        Escape,
-        Return,
-        Space
+        Escape
     }
 
     public static class Input

@@ -16,11 +16,6 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            calls.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray())
