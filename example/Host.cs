@@ -61,7 +61,6 @@ namespace Example
             string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             string command = words.Length > 0 ? words[0] : "", name = words.Length > 1 ? words[1] : "";
             GvrViewer viewer = GvrWrapper.Instance.Viewer;
-            Transform target = Find<Transform>(name);
             string missing = "no active object " + name;
             switch (command)
             {
@@ -72,6 +71,7 @@ namespace Example
                     button.OnSubmit(null);
                     break;
                 case "gaze":
+                    Transform target = Find<Transform>(name);
                     if (target == null)
                         return missing;
                     GazeReceiver receiver = target.GetComponent<GazeReceiver>();

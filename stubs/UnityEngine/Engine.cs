@@ -13,7 +13,7 @@ namespace UnityEngine
         internal static int loading;
 
         private static readonly List<Routine> routines = new List<Routine>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         private static int frameCount;
 
         private class Routine
@@ -92,15 +92,14 @@ namespace UnityEngine
         internal static void Send(MonoBehaviour behaviour, string message)
         {
             Type type = behaviour.GetType();
-            string key = type.FullName + ":" + message;
             MethodInfo method;
-            if (!methods.TryGetValue(key, out method))
+            if (!methods.TryGetValue((type, message), out method))
             {
                 for (Type t = type; method == null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
                     method = t.GetMethod(message, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
                 }
-                methods[key] = method;
+                methods[(type, message)] = method;
             }
             if (method == null)
             {
