@@ -3,7 +3,6 @@ using System;
 using System.Globalization;
 using AlvoLor.Core.Commands;
 using AlvoLor.Gameplay.GameType;
-using AlvoLor.Networking;
 using AlvoLor.UI;
 using AlvoLor.UI.Menus;
 using AlvoLor.VR;
@@ -11,7 +10,6 @@ using AlvoLor.VR.Gazing;
 using AlvoLor.VR.Wrappers;
 using Derby.UI;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -20,30 +18,14 @@ namespace Example
     public static class Host
     {
         public const float FrameTime = 1f / 30;
-        private static bool started;
 
         public static void Start()
         {
-            GvrViewer viewer = GvrWrapper.Instance.Viewer;
-            if (!started)
-            {
-                started = true;
-                SceneManager.RegisterScene("Boot", Scene.BuildBoot);
-                SceneManager.RegisterScene("MainMenu", Scene.BuildMainMenu);
-                foreach (string level in Scene.Levels)
-                    SceneManager.RegisterScene(level, Scene.BuildLevel);
-                SceneManager.LoadScene("Boot");
-            }
-            else
-            {
-                if (NetworkServer.active || NetworkClient.active)
-                    NetplayManager.Disconnect();
-                PlayerPrefs.DeleteAll();
-                MainMenuManager.ReturnToTitleScreen = true;
-                MainMenuManager.SuppressDisconnectMessage = false;
-                viewer.HeadRotation = Quaternion.identity;
-                viewer.GazeTarget = null;
-            }
+            SceneManager.RegisterScene("Boot", Scene.BuildBoot);
+            SceneManager.RegisterScene("MainMenu", Scene.BuildMainMenu);
+            foreach (string level in Scene.Levels)
+                SceneManager.RegisterScene(level, Scene.BuildLevel);
+            SceneManager.LoadScene("Boot");
             SceneManager.LoadScene("MainMenu");
             Frames(2);
         }

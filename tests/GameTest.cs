@@ -1,9 +1,14 @@
 using System;
 using System.IO;
 using System.Reflection;
+using AlvoLor.Networking;
+using AlvoLor.VR.Wrappers;
+using Derby.UI;
 using Derby.UI.Menus;
 using Example;
 using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,11 +19,31 @@ namespace Derby.Tests
     {
         protected readonly StringWriter Log = new StringWriter();
 
+        static GameTest()
+        {
+            Host.Start();
+        }
+
         protected GameTest()
         {
+            if (NetworkServer.active || NetworkClient.active)
+            {
+                NetplayManager.Disconnect();
+            }
             PlayerPrefs.DeleteAll();
-            Host.Start();
+            GvrWrapper.Instance.Viewer.HeadRotation = Quaternion.identity;
+            GvrWrapper.Instance.Viewer.GazeTarget = null;
+            Restart();
             Console.SetOut(Log);
+            Console.SetError(Log);
+        }
+
+        protected static void Restart()
+        {
+            MainMenuManager.ReturnToTitleScreen = true;
+            MainMenuManager.SuppressDisconnectMessage = false;
+            SceneManager.LoadScene("MainMenu");
+            Host.Frames(2);
         }
 
         protected static string Run(params string[] commands)

@@ -112,7 +112,7 @@ namespace Derby.Tests
             {
                 Run("click DdmButton");
                 Assert.Contains("warning: More games key \"gmg_link_ddm\" not found in settings.", Log.ToString());
-                Host.Start();
+                Restart();
                 Assert.DoesNotContain("[DdmButton]", Host.Screen());
             });
         }

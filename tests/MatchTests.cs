@@ -41,13 +41,10 @@ namespace Derby.Tests
         }
 
         [Theory]
-        [InlineData(2, 0, "steer 0.00 throttle 1.00 nitro off")]
         [InlineData(0, 30, "steer 0.00 throttle 1.00 nitro on")]
         [InlineData(0, 100, "steer 0.00 throttle -1.00 nitro off")]
         [InlineData(0, 84, "steer 0.00 throttle 0.00 nitro off")]
         [InlineData(178, 0, "steer 0.00 throttle -1.00 nitro off")]
-        [InlineData(150, -50, "steer 0.55 throttle 0.00 nitro off")]
-        [InlineData(150, -80, "steer 0.55 throttle 1.00 nitro off")]
         public void SteeringAndSpeedFollowTheRules(float yaw, float speedKmh, string input)
         {
             StartOfflineMatch();

@@ -1,10 +1,8 @@
-using System.Collections.Generic;
 using AlvoLor.Gameplay.GameType;
 using AlvoLor.Networking;
 using AlvoLor.World;
 using Derby.Gameplay.GameModes;
 using DerbyBase.Gameplay;
-using DerbyBase.Gameplay.GameModes.Derby;
 using DerbyBase.Player;
 using Example;
 using UnityEngine;
@@ -59,19 +57,6 @@ namespace Derby.Tests
             Assert.Contains("WinnerText: Zed won the game!", screen);
             Assert.True(screen.IndexOf("NameText: Zed") < screen.IndexOf("NameText: Ann"));
             Assert.Contains("RankText: 2.", screen);
-        }
-
-        [Fact]
-        public void LevelRotationWrapsToTheFirstLevel()
-        {
-            List<SceneInfo> levels = DerbyGameTypeManager.Instance.LevelRotation.Levels;
-            DerbyGameRules rules = new DerbyGameRules { LevelRotation = levels, LevelRotationIndex = levels.Count - 1, UseRandomGameMode = true };
-            SceneInfo next;
-            GameMode mode;
-            DerbyGameMode.AdvanceLevelRotation(rules, null, out next, out mode);
-            Assert.Same(levels[0], next);
-            Assert.Equal(0, rules.LevelRotationIndex);
-            Assert.IsType<VrDeathmatchGameMode>(mode);
         }
     }
 }

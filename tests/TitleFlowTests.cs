@@ -19,13 +19,9 @@ namespace Derby.Tests
             Assert.Contains("showroom car: Red Rocket(Clone)", screen);
             Assert.Contains("audio: ", screen);
             Assert.Equal(MainMenuManager.Instance.CarSpawnPoint.position.x, MainMenuManager.CarInstance.transform.position.x);
-        }
-
-        [Fact]
-        public void SavedCarIdThatMatchesNoCarGivesTheFirstCar()
-        {
             PlayerPrefs.SetString("SelectedCar", "car_gone");
-            Assert.Equal("car_red", DerbyPlayerProfile.Instance.SelectedCar.Id);
+            Restart();
+            Assert.Contains("showroom car: Red Rocket(Clone)", Host.Screen());
         }
 
         [Fact]

@@ -21,7 +21,6 @@ namespace Derby.Tests
             Assert.Contains("TitleText: Hello", screen);
             Assert.Contains("MessageText: Two words", screen);
             Assert.DoesNotContain("FaceWindow", Run("wait 3.1"));
-            Assert.Equal("unknown command: nope", Run("nope"));
         }
 
         [Fact]

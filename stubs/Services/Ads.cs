@@ -6,12 +6,6 @@ namespace AlvoLor.Ads
 {
     public class AdPlacement
     {
-        public string Name { get; private set; }
-
-        public AdPlacement(string name)
-        {
-            Name = name;
-        }
     }
 
     public static class AdManager
@@ -25,7 +19,7 @@ namespace AlvoLor.Ads
 
         public static AdPlacement GetAdPlacement(string placementName)
         {
-            return new AdPlacement(placementName);
+            return new AdPlacement();
         }
 
         public static bool ShowAd(string placementName)

@@ -1,4 +1,4 @@
-// Stand-in for the analytics service: records and prints each event; nothing leaves the machine.
+// Stand-in for the analytics service: prints each event; nothing leaves the machine.
 using System;
 
 namespace AlvoLor.Analytics

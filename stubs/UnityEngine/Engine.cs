@@ -8,9 +8,9 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly HashSet<KeyCode> pressedKeys = new HashSet<KeyCode>();
-        internal static int loading;
+        public static readonly List<GameObject> objects = new List<GameObject>();
+        public static readonly HashSet<KeyCode> pressedKeys = new HashSet<KeyCode>();
+        private static int loading;
 
         private static readonly List<Routine> routines = new List<Routine>();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -89,7 +89,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Send(MonoBehaviour behaviour, string message)
+        private static void Send(MonoBehaviour behaviour, string message)
         {
             Type type = behaviour.GetType();
             MethodInfo method;
@@ -115,7 +115,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Refresh(GameObject go)
+        public static void Refresh(GameObject go)
         {
             if (loading > 0 || go.isDestroyed)
             {
@@ -146,7 +146,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        public static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
             Routine routine = new Routine { Owner = owner, Body = body, Handle = new Coroutine() };
             if (Step(routine))
@@ -181,7 +181,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void Destroy(Object obj)
+        public static void Destroy(Object obj)
         {
             if (obj == null)
             {
@@ -229,7 +229,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void LoadScene(Action build)
+        public static void LoadScene(Action build)
         {
             foreach (GameObject go in objects.ToArray())
             {
@@ -262,7 +262,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Object Clone(Object original, Action<Transform> place)
+        public static Object Clone(Object original, Action<Transform> place)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();

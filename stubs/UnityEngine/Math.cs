@@ -58,12 +58,12 @@ namespace UnityEngine
             return a + (b - a) * Mathf.Clamp(t, 0, 1);
         }
 
-        internal static Vector3 Cross(Vector3 a, Vector3 b)
+        public static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
 
-        internal Vector3 normalized
+        public Vector3 normalized
         {
             get
             {
@@ -181,22 +181,11 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r;
-        public float g;
-        public float b;
         public float a;
-
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
 
         public static Color white
         {
-            get { return new Color(1, 1, 1, 1); }
+            get { return new Color { a = 1 }; }
         }
     }
 

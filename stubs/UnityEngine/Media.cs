@@ -45,11 +45,6 @@ namespace UnityEngine
         {
             isPlaying = true;
         }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 
     public class AnimationClip : Object
@@ -59,8 +54,8 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        internal float length;
-        internal bool playing;
+        public float length;
+        public bool playing;
         private float startTime;
         private float startPosition;
         private float currentSpeed = 1;
@@ -72,7 +67,6 @@ namespace UnityEngine
 
         public float speed
         {
-            get { return currentSpeed; }
             set
             {
                 startPosition = normalizedTime * length;
@@ -81,7 +75,7 @@ namespace UnityEngine
             }
         }
 
-        internal void Rewind()
+        public void Rewind()
         {
             playing = true;
             startPosition = 0;

@@ -9,7 +9,6 @@ namespace UnityEngine.Networking.Types
 {
     public enum NetworkID : ulong
     {
-        Invalid = ulong.MaxValue
     }
 }
 
@@ -27,11 +26,10 @@ namespace UnityEngine.Networking.Match
 
     public class MatchInfoSnapshot
     {
-        public NetworkID networkId { get; internal set; }
-        public string name { get; internal set; }
-        public int currentSize { get; internal set; }
-        public int maxSize { get; internal set; }
-        public bool isPrivate { get; internal set; }
+        public NetworkID networkId { get; set; }
+        public int currentSize { get; set; }
+        public int maxSize { get; set; }
+        public bool isPrivate { get; set; }
     }
 
     public class NetworkMatch : MonoBehaviour
@@ -60,7 +58,7 @@ namespace UnityEngine.Networking.Match
                     callback(false, Unavailable, null);
                     return;
                 }
-                MatchInfoSnapshot match = new MatchInfoSnapshot { networkId = (NetworkID)nextId++, name = matchName, currentSize = 1, maxSize = size, isPrivate = !string.IsNullOrEmpty(password) };
+                MatchInfoSnapshot match = new MatchInfoSnapshot { networkId = (NetworkID)nextId++, currentSize = 1, maxSize = size, isPrivate = !string.IsNullOrEmpty(password) };
                 matches.Add(match);
                 callback(true, null, new MatchInfo(match.networkId));
             }));

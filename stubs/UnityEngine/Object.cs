@@ -7,7 +7,7 @@ namespace UnityEngine
     public class Object
     {
         [NonSerialized] private string objectName;
-        [NonSerialized] internal bool isDestroyed;
+        [NonSerialized] public bool isDestroyed;
 
         public virtual string name
         {
@@ -94,9 +94,9 @@ namespace UnityEngine
 
     public sealed class GameObject : Object
     {
-        [NonSerialized] internal readonly List<Component> components = new List<Component>();
-        [NonSerialized] internal bool active = true;
-        [NonSerialized] internal bool persistent;
+        [NonSerialized] public readonly List<Component> components = new List<Component>();
+        [NonSerialized] public bool active = true;
+        [NonSerialized] public bool persistent;
 
         public GameObject(string name)
         {
@@ -149,7 +149,7 @@ namespace UnityEngine
             return component;
         }
 
-        internal Component AddRaw(Type type)
+        public Component AddRaw(Type type)
         {
             Component component = (Component)Activator.CreateInstance(type, true);
             component.owner = this;
@@ -180,7 +180,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        [NonSerialized] internal GameObject owner;
+        [NonSerialized] public GameObject owner;
 
         public GameObject gameObject
         {
@@ -231,9 +231,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool awoken;
-        [NonSerialized] internal bool enableSent;
-        [NonSerialized] internal bool started;
+        [NonSerialized] public bool awoken;
+        [NonSerialized] public bool enableSent;
+        [NonSerialized] public bool started;
 
         public Coroutine StartCoroutine(System.Collections.IEnumerator routine)
         {
@@ -248,13 +248,13 @@ namespace UnityEngine
 
     public sealed class Coroutine
     {
-        internal bool stopped;
+        public bool stopped;
     }
 
     public class Transform : Component
     {
-        [NonSerialized] internal Transform parentTransform;
-        [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
+        [NonSerialized] private Transform parentTransform;
+        [NonSerialized] public readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
@@ -309,9 +309,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin { get; set; }
-        public Vector2 anchorMax { get; set; }
-        public Vector2 pivot { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

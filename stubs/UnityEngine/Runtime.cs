@@ -87,14 +87,14 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double currentTime;
+        public static double currentTime;
 
         public static float time
         {
             get { return (float)currentTime; }
         }
 
-        public static float deltaTime { get; internal set; }
+        public static float deltaTime { get; set; }
     }
 
     public static class PlayerPrefs
@@ -197,7 +197,7 @@ namespace UnityEngine
 
     public class WaitForSeconds
     {
-        internal readonly float seconds;
+        public readonly float seconds;
 
         public WaitForSeconds(float seconds)
         {
@@ -208,8 +208,6 @@ namespace UnityEngine
     public class WWW
     {
         private readonly byte[] bytes;
-
-        public string error { get; private set; }
 
         public WWW(string url)
         {
@@ -228,9 +226,8 @@ namespace UnityEngine
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                error = e.GetBaseException().Message;
             }
         }
 

@@ -2,7 +2,6 @@ namespace AlvoLor.Audio
 {
     public enum AudioCategory
     {
-        Music,
-        Effects
+        Music
     }
 }

@@ -14,7 +14,7 @@ namespace AlvoLor.Networking
 
         public bool SkipInitialSceneLoad { get; set; }
 
-        internal NetworkClient NetworkClient;
+        public NetworkClient NetworkClient;
 
         protected virtual void Awake()
         {
@@ -29,7 +29,7 @@ namespace AlvoLor.Networking
             }
         }
 
-        internal void Stop(DisconnectReason reason)
+        public void Stop(DisconnectReason reason)
         {
             DisconnectReason = reason;
             if (OnStopping != null)

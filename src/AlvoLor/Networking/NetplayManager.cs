@@ -54,7 +54,7 @@ namespace AlvoLor.Networking
             }
         }
 
-        internal static void OnStopped()
+        public static void OnStopped()
         {
             if (Server.Instance != null)
             {

@@ -13,7 +13,7 @@ namespace AlvoLor.Networking
 
         public ServerSettings Settings { get; private set; }
 
-        internal Server()
+        public Server()
         {
             Instance = this;
             NetworkServer.Listen(7777);
@@ -29,7 +29,7 @@ namespace AlvoLor.Networking
             gameMode = Object.Instantiate(settings.GameMode);
         }
 
-        internal void Shutdown()
+        public void Shutdown()
         {
             if (Settings.MatchInfo != null)
             {

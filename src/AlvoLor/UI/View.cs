@@ -61,7 +61,7 @@ namespace AlvoLor.UI
             }
         }
 
-        internal void Close(Menu menu)
+        public void Close(Menu menu)
         {
             bool wasActive = menu == ActiveMenu;
             if (!menus.Remove(menu))

@@ -10,7 +10,7 @@ namespace DerbyBase.Tutorial
         {
         }
 
-        internal override bool IsInContext()
+        public override bool IsInContext()
         {
             return TutorialGameMode.Instance != null;
         }

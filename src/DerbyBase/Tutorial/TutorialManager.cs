@@ -56,7 +56,7 @@ namespace DerbyBase.Tutorial
             {
                 string[] fields = line.Split('|');
                 TutorialStep step;
-                messages[fields[0]] = new TutorialMessage(fields);
+                messages[fields[0]] = new TutorialMessage(fields[1]);
                 if (stepsById.TryGetValue(fields[0], out step))
                 {
                     steps.Add(step);
@@ -83,7 +83,7 @@ namespace DerbyBase.Tutorial
             Instance.currentStep = null;
         }
 
-        internal void GoToNextStep(TutorialStep step)
+        public void GoToNextStep(TutorialStep step)
         {
             if (step != currentStep)
             {
@@ -99,20 +99,15 @@ namespace DerbyBase.Tutorial
             }
         }
 
-        internal MessageBox ShowMessageBox(string text, Vector2 anchor, Vector2 pivot, Vector2 position, float maxWidth)
+        public MessageBox ShowMessageBox(string text)
         {
             MessageBox messageBox = Window.ActivateMenu<MessageBox>();
             messageBox.SetTitle("Tutorial");
             messageBox.MessageText.text = text;
-            messageBox.BoxRoot.anchorMin = anchor;
-            messageBox.BoxRoot.anchorMax = anchor;
-            messageBox.BoxRoot.pivot = pivot;
-            messageBox.BoxRoot.localPosition = new Vector3(position.x, position.y, 0);
-            messageBox.MaxSize = new Vector2(maxWidth, messageBox.MaxSize.y);
             return messageBox;
         }
 
-        internal void CloseMessage()
+        public void CloseMessage()
         {
             if (currentStep != null && currentStep.MessageBox != null)
             {

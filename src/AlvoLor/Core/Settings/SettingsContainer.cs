@@ -11,7 +11,7 @@ namespace AlvoLor.Core.Settings
             foreach (string line in lines)
             {
                 int split = line.IndexOf('=');
-                if (split > 0 && !line.StartsWith("#"))
+                if (split > 0)
                 {
                     settings[line.Substring(0, split).Trim()] = line.Substring(split + 1).Trim();
                 }

@@ -11,7 +11,7 @@ namespace AlvoLor.UI.Menus
 
         public bool ClearMenuStack { get; set; }
 
-        public View View { get; internal set; }
+        public View View { get; set; }
 
         public RectTransform RectTransform
         {

@@ -16,7 +16,7 @@ namespace DerbyBase.Tutorial.Steps
 
         public string Id { get; private set; }
 
-        protected internal MessageBox MessageBox { get; private set; }
+        public MessageBox MessageBox { get; private set; }
 
         protected static TutorialManager TutorialManager
         {
@@ -25,7 +25,7 @@ namespace DerbyBase.Tutorial.Steps
 
         public abstract void OnEnteredContext();
 
-        internal virtual bool IsInContext()
+        public virtual bool IsInContext()
         {
             return Array.Exists(UnityEngine.Object.FindObjectsOfType<Menu>(), menu => menuType.IsInstanceOfType(menu) && menu.View.ActiveMenu == menu);
         }
@@ -43,7 +43,7 @@ namespace DerbyBase.Tutorial.Steps
 
         protected MessageBox ShowMessage(string text, Vector2 anchor, Vector2 pivot, Vector2 position, float maxWidth)
         {
-            MessageBox = TutorialManager.ShowMessageBox(text, anchor, pivot, position, maxWidth);
+            MessageBox = TutorialManager.ShowMessageBox(text);
             return MessageBox;
         }
 

@@ -36,7 +36,7 @@ namespace DerbyBase.Gameplay.GameModes.Derby
 
         public bool HasCountdownEnded
         {
-            // The GO sprite stays up for a second after the countdown.
+            // The GO sprite stays up for 1.5 s after the countdown.
             get { return NetplayManager.Time >= RoundStartTime + 1.5f; }
         }
 
