@@ -90,6 +90,7 @@ namespace Derby.Tests
             Assert.Equal("car_blue", DerbyPlayerProfile.Instance.SelectedCar.Id);
             Object.FindObjectOfType<GarageMenu>().CarSelectionPanel.SetCarIndex(7);
             Assert.Contains("showroom car: Blue Thunder(Clone)", Run("wait 0.1"));
+            Assert.Contains("showroom car: Green Machine(Clone)", Run("click NextButton"));
         }
 
         [Fact]

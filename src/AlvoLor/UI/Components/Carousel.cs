@@ -40,6 +40,10 @@ namespace AlvoLor.UI.Components
 
         public void SetSelectedNode(int index, bool animate)
         {
+            if (index < 0 || index >= capacity)
+            {
+                return;
+            }
             selectedIndex = index;
             if (!animate)
             {
@@ -53,11 +57,7 @@ namespace AlvoLor.UI.Components
 
         private void Step(int step)
         {
-            int index = selectedIndex + step;
-            if (index >= 0 && index < capacity)
-            {
-                SetSelectedNode(index, true);
-            }
+            SetSelectedNode(selectedIndex + step, true);
         }
 
         private Vector3 NodePosition()
