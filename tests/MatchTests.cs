@@ -77,6 +77,7 @@ namespace Derby.Tests
             Assert.True(GameState.Instance.LocalPlayerState.Controller.InputEnabled);
             hud.PauseButton.onClick.Invoke();
             string screen = Run("click QuitButton");
+            Assert.DoesNotContain("Exception", Log.ToString());
             Assert.Contains("window FaceWindow(Clone): VrMessageBox", screen);
             Assert.Contains("TitleText: Disconnected", screen);
             Assert.Contains("MessageText: You paused the game during gameplay.", screen);

@@ -99,6 +99,12 @@ namespace DerbyBase.Gameplay.GameModes.Derby
             }
         }
 
+        protected virtual void OnDestroy()
+        {
+            // The pawn, and the dashboard on it, go while the game state is still there.
+            Destroy(gameState.LocalPlayerPawn.gameObject);
+        }
+
         protected virtual void OnLocalPlayerDied(float respawnTime)
         {
             MenuManager.ActivateMenu<DeathCamMenu>();
