@@ -60,6 +60,7 @@ namespace Example
                 menus.Add(menu);
             }
             DerbyMatchResultMenu result = Prefab<DerbyMatchResultMenu>();
+            result.LobbyButton.Text.text = "Lobby";
             foreach (Button button in new Button[] { result.QuitButton, result.LobbyButton, result.FindNewMatchButton })
                 button.transform.SetParent(result.ButtonsRoot);
             result.Exclude = new[] { (RectTransform)result.ArrowLeft.transform, (RectTransform)result.ArrowRight.transform, result.ButtonsRoot };

@@ -41,6 +41,11 @@ namespace Derby.Tests
             Assert.Contains("analytics: match:created:public", Log.ToString());
             Assert.Contains("VrDashboardHud", Run("wait 5.1"));
             Assert.Equal(DerbyGameState.Instance.RoundEndTime + 15, DerbyGameState.Instance.ReturnToLobbyTime);
+            string level = Server.Instance.Settings.Scene;
+            Assert.Contains("[LobbyButton] Lobby", Run("wait 67"));
+            Assert.Contains("window MainMenuWindow: VrDerbyLobbyMenu", Run("wait 12"));
+            Assert.Contains("VrDashboardHud", Run("wait 5"));
+            Assert.NotEqual(level, Server.Instance.Settings.Scene);
         }
 
         [Fact]

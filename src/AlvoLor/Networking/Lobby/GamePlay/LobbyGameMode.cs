@@ -8,11 +8,20 @@ namespace AlvoLor.Networking.Lobby.GamePlay
     {
         public float MatchStartDelay = 5;
 
+        private static ServerSettings lobbySettings;
+
         public static ServerSettings PendingServerSettings { get; set; }
 
         protected virtual void Start()
         {
+            lobbySettings = Server.Instance.Settings;
             StartCoroutine(StartPendingMatch());
+        }
+
+        public static void ReturnToLobby(ServerSettings matchSettings)
+        {
+            PendingServerSettings = matchSettings;
+            Server.Instance.ChangeSettings(lobbySettings);
         }
 
         private IEnumerator StartPendingMatch()

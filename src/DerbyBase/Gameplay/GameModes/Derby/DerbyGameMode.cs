@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using AlvoLor.Gameplay.GameType;
 using AlvoLor.Networking;
+using AlvoLor.Networking.Lobby.GamePlay;
 using AlvoLor.UI.Menus;
 using AlvoLor.World;
 using AlvoLor.World.Actors.Pawns;
@@ -68,6 +69,18 @@ namespace DerbyBase.Gameplay.GameModes.Derby
 
         protected virtual void Update()
         {
+            if (gameState.ReturnToLobbyTime >= 0 && NetplayManager.Time >= gameState.ReturnToLobbyTime)
+            {
+                ServerSettings settings = Server.Instance.Settings;
+                SceneInfo level;
+                GameMode gameMode;
+                AdvanceLevelRotation((DerbyGameRules)settings.GameRules, settings.GameMode, out level, out gameMode);
+                settings.Scene = level.FileName;
+                settings.GameMode = gameMode;
+                LobbyGameMode.ReturnToLobby(settings);
+                return;
+            }
+
             if (!isRoundRunning)
             {
                 return;
