@@ -27,7 +27,7 @@ namespace DerbyBase.Gameplay.GameModes.Derby
 
         public float RoundEndTime { get; set; }
 
-        public float ReturnToLobbyTime { get; set; }
+        public float ReturnToLobbyTime { get; set; } = -1;
 
         public int LocalPlayerRanking
         {
