@@ -5,6 +5,7 @@ using AlvoLor.Networking;
 using AlvoLor.VR.Wrappers;
 using Derby.UI;
 using Derby.UI.Menus;
+using DerbyBase.Tutorial;
 using Example;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -30,6 +31,7 @@ namespace Derby.Tests
             {
                 NetplayManager.Disconnect();
             }
+            TutorialManager.StopTutorial();
             PlayerPrefs.DeleteAll();
             GvrWrapper.Instance.Viewer.HeadRotation = Quaternion.identity;
             GvrWrapper.Instance.Viewer.GazeTarget = null;

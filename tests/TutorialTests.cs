@@ -1,6 +1,7 @@
 using DerbyBase.Progression;
 using DerbyBase.Tutorial;
 using Example;
+using UnityEngine;
 using Xunit;
 
 namespace Derby.Tests
@@ -23,7 +24,7 @@ namespace Derby.Tests
             Assert.Contains("Label: -> PauseButton", Run("click Button1"));
             Assert.Contains("Label: -> Minimap", Run("click Button1"));
             Assert.Contains("[Button1] Play", Run("click Button1", "click Button1"));
-            Assert.Contains("RankingPositionText: 1/2", Run("click Button1"));
+            Assert.Contains("TimeLeftText: 2:03\n  RankingPositionText: 1/2", Run("click Button1"));
             Assert.True(TutorialManager.IsTutorialInProgress);
             Assert.Contains("You won the round", Run("wait 124"));
             Assert.Contains("Label: -> LevelProgressionBox", Run("click Button1"));
@@ -34,6 +35,24 @@ namespace Derby.Tests
             Assert.Contains("That's it!", Run("open MainMenu", "wait 0.1"));
             Run("click Button1");
             Assert.False(TutorialManager.IsTutorialInProgress);
+            Assert.DoesNotContain("Exception", Log.ToString());
+        }
+
+        [Fact]
+        public void ARoundEndOutsideThePracticeShowsTheScoreMenu()
+        {
+            EnterVr();
+            OpenMainMenu();
+            string screen = Run("click Button1", "click QuickMatchOfflineButton", "wait 64", "wait 3");
+            Assert.Contains("window DashboardWindow(Clone): VrResultMenu", screen);
+            Assert.Contains("[LobbyButton] Continue", screen);
+        }
+
+        [Fact]
+        public void AStartAfterTheProgramEndedMidPracticeGoesOnFromThePracticeStep()
+        {
+            PlayerPrefs.SetInt("TutorialStep", 10);
+            Assert.Contains("MessageText: Now let's practice: press Practice.", OpenMainMenu());
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using AlvoLor.Core;
 using AlvoLor.UI;
 using AlvoLor.UI.Menus;
+using DerbyBase.Gameplay.GameModes.Tutorial;
 using DerbyBase.Tutorial.Steps;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,7 +26,8 @@ namespace DerbyBase.Tutorial
 
         public static bool IsTutorialInProgress
         {
-            get { return Instance != null && !IsStopped && StepIndex > 0 && StepIndex < Instance.steps.Count; }
+            // Only the practice's round end is the tutorial's.
+            get { return Instance != null && !IsStopped && StepIndex > 0 && StepIndex < Instance.steps.Count && TutorialGameMode.Instance != null; }
         }
 
         private static bool IsStopped
@@ -66,7 +68,19 @@ namespace DerbyBase.Tutorial
 
         protected virtual void Update()
         {
-            if (IsStopped || currentStep != null || StepIndex >= steps.Count || !steps[StepIndex].IsInContext())
+            if (IsStopped || currentStep != null || StepIndex >= steps.Count)
+            {
+                return;
+            }
+
+            // The steps after PM_1 need the practice it starts: without one, as after a start, the tutorial goes on from MM_F2S1.
+            int practiceStep = steps.FindIndex(step => step.Id == "MM_F2S1");
+            if (StepIndex > practiceStep + 1 && StepIndex < steps.Count - 1 && TutorialGameMode.Instance == null)
+            {
+                PlayerPrefs.SetInt(StepKey, practiceStep);
+            }
+
+            if (!steps[StepIndex].IsInContext())
             {
                 return;
             }
