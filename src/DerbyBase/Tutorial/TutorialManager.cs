@@ -73,7 +73,7 @@ namespace DerbyBase.Tutorial
                 return;
             }
 
-            // The steps after PM_1 need the practice it starts: without one, as after a start, the tutorial goes on from MM_F2S1.
+            // The steps between PM_1 and MM_F3S1 need the practice PM_1 starts: without one, as after a start, the tutorial goes on from MM_F2S1.
             int practiceStep = steps.FindIndex(step => step.Id == "MM_F2S1");
             if (StepIndex > practiceStep + 1 && StepIndex < steps.Count - 1 && TutorialGameMode.Instance == null)
             {
