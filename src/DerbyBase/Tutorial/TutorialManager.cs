@@ -23,6 +23,7 @@ namespace DerbyBase.Tutorial
         private readonly List<TutorialStep> steps = new List<TutorialStep>();
         private readonly Dictionary<string, TutorialMessage> messages = new Dictionary<string, TutorialMessage>();
         private TutorialStep currentStep;
+        private int practiceStep;
 
         public static bool IsTutorialInProgress
         {
@@ -64,6 +65,7 @@ namespace DerbyBase.Tutorial
                     steps.Add(step);
                 }
             }
+            practiceStep = steps.FindIndex(step => step.Id == "MM_F2S1");
         }
 
         protected virtual void Update()
@@ -74,7 +76,6 @@ namespace DerbyBase.Tutorial
             }
 
             // The steps between PM_1 and MM_F3S1 need the practice PM_1 starts: without one, as after a start, the tutorial goes on from MM_F2S1.
-            int practiceStep = steps.FindIndex(step => step.Id == "MM_F2S1");
             if (StepIndex > practiceStep + 1 && StepIndex < steps.Count - 1 && TutorialGameMode.Instance == null)
             {
                 PlayerPrefs.SetInt(StepKey, practiceStep);
