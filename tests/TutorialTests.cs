@@ -24,7 +24,7 @@ namespace Derby.Tests
             Assert.Contains("Label: -> PauseButton", Run("click Button1"));
             Assert.Contains("Label: -> Minimap", Run("click Button1"));
             Assert.Contains("[Button1] Play", Run("click Button1", "click Button1"));
-            Assert.Contains("TimeLeftText: 2:03\n  RankingPositionText: 1/2", Run("click Button1"));
+            Assert.Contains("TimeLeftText: 2:03\n  RankingPositionText: 1/2", Run("click Button1", "wait 0.5"));
             Assert.True(TutorialManager.IsTutorialInProgress);
             Assert.Contains("You won the round", Run("wait 124"));
             Assert.Contains("Label: -> LevelProgressionBox", Run("click Button1"));
