@@ -34,8 +34,9 @@ namespace Derby.Tests
         {
             StartOfflineMatch();
             Assert.Contains("car: steer 0.57 throttle 1.00 nitro off", Run("look 30"));
-            Assert.Contains("car: steer 0.00 throttle 1.00", Run("look 0"));
-            Assert.Contains("car: steer 0.55 throttle -1.00", Run("look 150"));
+            Car.SignedSpeedKmh = 30;
+            Assert.Contains("car: steer 0.00 throttle 1.00 nitro on", Run("look 0"));
+            Assert.Contains("car: steer 0.55 throttle -1.00 nitro off", Run("look 150"));
             Object.FindObjectOfType<VrDashboardHud>().PauseButton.onClick.Invoke();
             Assert.Contains("car: steer 0.55 throttle -1.00", Run("look 30"));
         }

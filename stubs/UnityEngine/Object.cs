@@ -301,6 +301,11 @@ namespace UnityEngine
             Engine.Refresh(owner);
         }
 
+        public void SetParent(Transform newParent, bool worldPositionStays)
+        {
+            SetParent(newParent);
+        }
+
         public Vector3 InverseTransformDirection(Vector3 direction)
         {
             return Quaternion.Inverse(rotation) * direction;

@@ -22,6 +22,10 @@ namespace AlvoLor.Networking
         public void ChangeSettings(ServerSettings settings)
         {
             Settings = settings;
+            if (gameMode != null)
+            {
+                Object.Destroy(gameMode.gameObject);
+            }
             if (gameMode != null || settings.Scene != World.SceneManager.ActiveScene.name)
             {
                 UnityEngine.SceneManagement.SceneManager.LoadScene(settings.Scene);

@@ -72,11 +72,15 @@ namespace DerbyBase.Gameplay.GameModes.Derby
             if (gameState.ReturnToLobbyTime >= 0 && NetplayManager.Time >= gameState.ReturnToLobbyTime)
             {
                 ServerSettings settings = Server.Instance.Settings;
-                SceneInfo level;
-                GameMode gameMode;
-                AdvanceLevelRotation((DerbyGameRules)settings.GameRules, settings.GameMode, out level, out gameMode);
-                settings.Scene = level.FileName;
-                settings.GameMode = gameMode;
+                DerbyGameRules rules = (DerbyGameRules)settings.GameRules;
+                if (rules != null && rules.UseLevelRotation)
+                {
+                    SceneInfo level;
+                    GameMode gameMode;
+                    AdvanceLevelRotation(rules, settings.GameMode, out level, out gameMode);
+                    settings.Scene = level.FileName;
+                    settings.GameMode = gameMode;
+                }
                 LobbyGameMode.ReturnToLobby(settings);
                 return;
             }

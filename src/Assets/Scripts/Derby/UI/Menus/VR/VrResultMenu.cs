@@ -68,7 +68,7 @@ namespace Derby.UI.Menus.VR
             DeathmatchResultRow row = Instantiate(RowTemplate);
             row.name = "Row_" + player.Name;
             RectTransform rt = row.GetComponent<RectTransform>();
-            rt.SetParent(RowsRoot);
+            rt.SetParent(RowsRoot, false);
             row.SetPlayer(player, playerRankIndex + 1);
             row.gameObject.SetActive(true);
             rows.Add(row);

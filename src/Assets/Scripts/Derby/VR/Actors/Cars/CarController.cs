@@ -78,6 +78,7 @@ namespace Derby.VR
 
         public void MoveTowardsSpeed(float speedKmh, bool allowNitro, float deadzoneKmh = 5.0f)
         {
+            SetNitroEnabled(false);
             if(Mathf.Abs(speedKmh - Car.SignedSpeedKmh) < deadzoneKmh)
             {
                 SetAcceleration(0);
