@@ -40,7 +40,7 @@ namespace AlvoLor.UI
                 previous.OnLostFocus();
                 previous.gameObject.SetActive(false);
             }
-            menu.transform.SetParent(root);
+            menu.transform.SetParent(root, false);
             menu.View = this;
             menus.Add(menu);
             menu.OnStacked();

@@ -17,7 +17,7 @@ namespace AlvoLor.UI
         protected virtual void Awake()
         {
             GameObject root = new GameObject("View");
-            root.transform.SetParent(transform);
+            root.transform.SetParent(transform, false);
             View = new View(this, root.transform);
         }
 

@@ -138,7 +138,7 @@ namespace DerbyBase.Tutorial
         public TutorialPointer PointToObject(RectTransform target, RectTransform messageRoot)
         {
             TutorialPointer pointer = Instantiate(PointerPrefab);
-            pointer.transform.SetParent(messageRoot);
+            pointer.transform.SetParent(messageRoot, false);
             pointer.PointTo(target);
             return pointer;
         }
