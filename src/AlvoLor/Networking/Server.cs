@@ -22,13 +22,13 @@ namespace AlvoLor.Networking
         public void ChangeSettings(ServerSettings settings)
         {
             Settings = settings;
-            if (gameMode != null)
-            {
-                Object.Destroy(gameMode.gameObject);
-            }
             if (gameMode != null || settings.Scene != World.SceneManager.ActiveScene.name)
             {
                 UnityEngine.SceneManagement.SceneManager.LoadScene(settings.Scene);
+            }
+            if (gameMode != null)
+            {
+                Object.Destroy(gameMode.gameObject);
             }
             gameMode = Object.Instantiate(settings.GameMode);
         }
