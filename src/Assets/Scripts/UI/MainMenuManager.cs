@@ -199,7 +199,7 @@ namespace Derby.UI {
             string error;
             bool success = AdManager.ShowAd(MainMenuAdName, out error);
             if (!success) {
-                Debug.LogFormat("Could not show main menu ad: {0}", (object)error);
+                Debug.LogFormat("Could not show main menu ad: {0}", error);
             }
         }
 

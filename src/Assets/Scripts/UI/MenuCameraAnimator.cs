@@ -55,14 +55,14 @@ namespace Derby.UI {
         public void PlayRandomClip(bool crossFade, float crossFadeTime = 0.3f) {
             // Get a random clip that isn't the one currently playing.
             bool multipleClips = AnimationClips.Count > 1;
-            List<int> ampoulesLeft = new List<int>();
+            List<int> clipIndicesLeft = new List<int>();
             for (var i = 0; i < AnimationClips.Count; i++) {
                 if (i == currentClipIndex && multipleClips) {
                     continue;
                 }
-                ampoulesLeft.Add(i);
+                clipIndicesLeft.Add(i);
             }
-            int newClipIndex = ampoulesLeft[UnityEngine.Random.Range(0, ampoulesLeft.Count)];
+            int newClipIndex = clipIndicesLeft[UnityEngine.Random.Range(0, clipIndicesLeft.Count)];
 
             PlayClip(newClipIndex, crossFade, crossFadeTime);
             animationState = Animation[CurrentAnimationClip.name];

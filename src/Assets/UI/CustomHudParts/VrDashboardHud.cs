@@ -126,7 +126,7 @@ namespace Derby.UI.HudParts {
             }
 
             // Has the countdown second changed?
-            int secondCeiled = Mathf.CeilToInt((float)timeLeft);
+            int secondCeiled = Mathf.CeilToInt(timeLeft);
             if (secondCeiled != prevCountdownSecond) {
                 PulsateCountdown();
             }
@@ -155,8 +155,8 @@ namespace Derby.UI.HudParts {
         protected virtual void OnPauseButtonClicked() {
             var derbyGameState = DerbyGameState.Instance;
 
-            var privatePlayerState = derbyGameState.LocalPlayerState;
-            if (!privatePlayerState.Controller.InputEnabled) {
+            var localPlayerState = derbyGameState.LocalPlayerState;
+            if (!localPlayerState.Controller.InputEnabled) {
                 return;
             }
 

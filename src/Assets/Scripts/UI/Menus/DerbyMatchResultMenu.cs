@@ -48,8 +48,8 @@ namespace Derby.UI.Menus {
                 FindNewMatchButton.gameObject.SetActive(gameState.ReturnToLobbyTime >= 0 && !NetworkServer.active);
                 if (gameState.ReturnToLobbyTime < 0) {
                     ServerSettings serverSettings = Server.Instance.Settings;
-                    DerbyGameRules derbyWgameRules = (DerbyGameRules)serverSettings.GameRules;
-                    isUsingLevelRotation = derbyWgameRules != null && derbyWgameRules.UseLevelRotation;
+                    DerbyGameRules derbyGameRules = (DerbyGameRules)serverSettings.GameRules;
+                    isUsingLevelRotation = derbyGameRules != null && derbyGameRules.UseLevelRotation;
                     LobbyButton.Text.text = isUsingLevelRotation ? "Continue" : "Restart";
                 }
             }
@@ -59,11 +59,11 @@ namespace Derby.UI.Menus {
 
         private static void GoToNextLevelPractice() {
             ServerSettings serverSettings = Server.Instance.Settings;
-            DerbyGameRules derbyWgameRules = (DerbyGameRules)serverSettings.GameRules;
+            DerbyGameRules derbyGameRules = (DerbyGameRules)serverSettings.GameRules;
 
             SceneInfo currentSceneInfo;
             GameMode newGameMode;
-            DerbyGameMode.AdvanceLevelRotation(derbyWgameRules, serverSettings.GameMode, out currentSceneInfo, out newGameMode);
+            DerbyGameMode.AdvanceLevelRotation(derbyGameRules, serverSettings.GameMode, out currentSceneInfo, out newGameMode);
 
             serverSettings.GameMode = newGameMode;
             serverSettings.Scene = currentSceneInfo.FileName;

@@ -28,7 +28,7 @@ namespace Derby.VR.UI
         public Window DashboardHudWindowPrefab;
         public Window FaceWindowPrefab;
 
-        public static ConCommand Testlel = new ConCommand("windowtest", Test);
+        public static ConCommand CommandWindowTest = new ConCommand("windowtest", Test);
 
         public static void Test()
         {

@@ -54,8 +54,8 @@ namespace Derby.VR
         public void SteerTowards(Vector3 position)
         {
             // http://answers.unity3d.com/questions/1068508/i-need-a-vector3-that-aims-towards-a-specific-poin.html
-            Vector3 rot = carTransform.InverseTransformDirection(position - carTransform.position);
-            Quaternion q = Quaternion.LookRotation(rot);
+            Vector3 direction = carTransform.InverseTransformDirection(position - carTransform.position);
+            Quaternion q = Quaternion.LookRotation(direction);
             float angle = AngleTools.SignAngle(q.eulerAngles.y);
             SetSteerAngle(angle);
         }
