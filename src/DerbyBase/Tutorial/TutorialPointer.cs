@@ -47,7 +47,6 @@ namespace DerbyBase.Tutorial
             button.onClick = new Button.ButtonClickedEvent();
             button.onClick.AddListener(() =>
             {
-                Button.ButtonClickedEvent click = buttonClick;
                 TutorialManager.Instance.CloseMessage();
                 if (onClicked != null)
                 {
@@ -55,7 +54,7 @@ namespace DerbyBase.Tutorial
                 }
                 else
                 {
-                    click.Invoke();
+                    buttonClick.Invoke();
                 }
             });
         }
